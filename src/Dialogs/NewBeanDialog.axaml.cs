@@ -1,0 +1,29 @@
+using Avalonia.Controls;
+using Avalonia.Data;
+using Avalonia.Interactivity;
+using Avalonia.Markup.Xaml;
+using LubanGui.ViewModels;
+
+namespace LubanGui.Views.Dialogs;
+
+public partial class NewBeanDialog : Window
+{
+    public NewBeanDialog() : this(new NewBeanDialogViewModel()) { }
+
+    public NewBeanDialog(NewBeanDialogViewModel viewModel)
+    {
+        InitializeComponent();
+        DataContext = viewModel;
+
+        this.FindControl<Button>("CreateButton")!.Click += (_, _) =>
+        {
+            var vm = DataContext as NewBeanDialogViewModel;
+            // The definition becomes the dialog result; a DataContext of another type leaves the
+            // dialog open.
+            if (vm is not null) Close(vm.BuildResult());
+        };
+
+        // A null result signals cancel.
+        this.FindControl<Button>("CancelButton")!.Click += (_, _) => Close(null);
+    }
+}

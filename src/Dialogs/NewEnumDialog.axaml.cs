@@ -1,0 +1,33 @@
+using Avalonia.Controls;
+using Avalonia.Input;
+using LubanGui.ViewModels;
+
+namespace LubanGui.Views.Dialogs;
+
+public partial class NewEnumDialog : Window
+{
+    public NewEnumDialog() : this(new NewEnumDialogViewModel()) { }
+
+    public NewEnumDialog(NewEnumDialogViewModel viewModel)
+    {
+        InitializeComponent();
+        DataContext = viewModel;
+
+        // Must match the Name attributes in the axaml; if one is missing, FindControl returns null
+        // and this line throws.
+        FindControl<Button>("CreateButton")!.Click += OnCreate;
+        FindControl<Button>("CancelButton")!.Click += OnCancel;
+    }
+
+    private void OnCreate(object? sender, Avalonia.Interactivity.RoutedEventArgs e)
+    {
+        if (DataContext is NewEnumDialogViewModel vm)
+            Close(vm.BuildResult());
+    }
+
+    private void OnCancel(object? sender, Avalonia.Interactivity.RoutedEventArgs e)
+    {
+        // A null result tells the caller the dialog was cancelled.
+        Close(null);
+    }
+}

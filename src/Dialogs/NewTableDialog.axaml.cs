@@ -1,0 +1,38 @@
+using Avalonia.Controls;
+using Avalonia.Interactivity;
+using LubanGui.ViewModels;
+
+namespace LubanGui.Views.Dialogs;
+
+public partial class NewTableDialog : Window
+{
+    public NewTableDialog() : this(new NewTableDialogViewModel())
+    {
+    }
+
+    public NewTableDialog(NewTableDialogViewModel viewModel)
+    {
+        InitializeComponent();
+        DataContext = viewModel;
+        var button = this.FindControl<Button>("CreateButton");
+        var cancelButton = this.FindControl<Button>("CancelButton");
+        button!.Click += OnCreate;
+        cancelButton!.Click += OnCancel;
+    }
+
+    private void OnCreate(object? sender, RoutedEventArgs e)
+    {
+        if (DataContext is NewTableDialogViewModel viewModel)
+        {
+            // The definition becomes the dialog result; the Create button is enabled only while
+            // CanCreate is true.
+            Close(viewModel.BuildResult());
+        }
+    }
+
+    private void OnCancel(object? sender, RoutedEventArgs e)
+    {
+        // Closing with null tells the caller the dialog was cancelled.
+        Close(null);
+    }
+}
