@@ -15,8 +15,8 @@ public partial class NewEnumDialog : Window
 
         // Must match the Name attributes in the axaml; if one is missing, FindControl returns null
         // and this line throws.
-        FindControl<Button>("CreateButton")!.Click += OnCreate;
-        FindControl<Button>("CancelButton")!.Click += OnCancel;
+        this.FindControl<Button>("CreateButton")!.Click += OnCreate;
+        this.FindControl<Button>("CancelButton")!.Click += OnCancel;
     }
 
     private void OnCreate(object? sender, Avalonia.Interactivity.RoutedEventArgs e)

@@ -1,0 +1,3 @@
+namespace LubanGui.Models;
+
+public record NewBeanResult(string FullName, IReadOnlyList<FieldDefinition> Fields);

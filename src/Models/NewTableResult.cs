@@ -1,0 +1,3 @@
+namespace LubanGui.Models;
+
+public record NewTableResult(string FullName, string IndexField, IReadOnlyList<FieldDefinition> Fields);
