@@ -61,8 +61,8 @@ public partial class DataTypeListViewModel : ObservableObject
                 foreach (var cell in row.CellsUsed())
                 {
                     var header = cell.GetString().Trim();
-                    if (header == "full_name" && nameColumn == 0) nameColumn = cell.Address.ColumnNumber;
-                    if (header == "comment" && commentColumn == 0) commentColumn = cell.Address.ColumnNumber;
+                    if (header == "full_name") nameColumn = cell.Address.ColumnNumber;
+                    if (header == "comment") commentColumn = cell.Address.ColumnNumber;
                 }
                 if (nameColumn == 0) yield break;
                 continue;
