@@ -1,7 +1,4 @@
 using Avalonia.Controls;
-using Avalonia.Data;
-using Avalonia.Interactivity;
-using Avalonia.Markup.Xaml;
 using LubanGui.ViewModels;
 
 namespace LubanGui.Views.Dialogs;

@@ -1,5 +1,5 @@
 using Avalonia.Controls;
-using Avalonia.Input;
+using Avalonia.Interactivity;
 using LubanGui.ViewModels;
 
 namespace LubanGui.Views.Dialogs;
@@ -19,13 +19,13 @@ public partial class NewEnumDialog : Window
         this.FindControl<Button>("CancelButton")!.Click += OnCancel;
     }
 
-    private void OnCreate(object? sender, Avalonia.Interactivity.RoutedEventArgs e)
+    private void OnCreate(object? sender, RoutedEventArgs e)
     {
         if (DataContext is NewEnumDialogViewModel vm)
             Close(vm.BuildResult());
     }
 
-    private void OnCancel(object? sender, Avalonia.Interactivity.RoutedEventArgs e)
+    private void OnCancel(object? sender, RoutedEventArgs e)
     {
         // A null result tells the caller the dialog was cancelled.
         Close(null);
