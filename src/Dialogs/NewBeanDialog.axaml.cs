@@ -14,10 +14,9 @@ public partial class NewBeanDialog : Window
 
         this.FindControl<Button>("CreateButton")!.Click += (_, _) =>
         {
-            var vm = DataContext as NewBeanDialogViewModel;
             // The definition becomes the dialog result; a DataContext of another type leaves the
             // dialog open.
-            if (vm is not null) Close(vm.BuildResult());
+            if (DataContext is NewBeanDialogViewModel vm) Close(vm.BuildResult());
         };
 
         // A null result signals cancel.

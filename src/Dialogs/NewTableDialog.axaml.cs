@@ -14,10 +14,8 @@ public partial class NewTableDialog : Window
     {
         InitializeComponent();
         DataContext = viewModel;
-        var button = this.FindControl<Button>("CreateButton");
-        var cancelButton = this.FindControl<Button>("CancelButton");
-        button!.Click += OnCreate;
-        cancelButton!.Click += OnCancel;
+        this.FindControl<Button>("CreateButton")!.Click += OnCreate;
+        this.FindControl<Button>("CancelButton")!.Click += OnCancel;
     }
 
     private void OnCreate(object? sender, RoutedEventArgs e)
